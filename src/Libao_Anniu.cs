@@ -8,6 +8,6 @@ public class Libao_Anniu : MonoBehaviour {
 	/// </summary>
 	public void Jf_激发() {
         string aadion = Adunion4Unity.Instance.linkTo("gaincoins");
-        Quan_Ju.Money += System.Int32.Parse(aadion);
+        Quan_Ju.AddMoney(System.Int32.Parse(aadion));
 	}
 }

@@ -195,9 +195,9 @@ public class Zhan_Chang_Guan_Li : MonoBehaviour { //这个脚本放置在战场0
 		//游戏中按Esc后的操控
 		if(Input.GetKeyDown("escape") ) {
 
-			// Win and lose panels set bool_暂停许可 false, so they are listed here to keep Escape
-			// working on those screens.
-			if(bool_暂停许可 || sxj_主摄像机.game_胜利面板.active || sxj_主摄像机.game_失败面板.active) {
+			// Pause, win and lose panels set bool_暂停许可 false, so they are listed here to keep
+			// Escape working on those screens.
+			if(bool_暂停许可 || sxj_主摄像机.game_切出式暂停面板.active || sxj_主摄像机.game_暂停面板.active || sxj_主摄像机.game_胜利面板.active || sxj_主摄像机.game_失败面板.active) {
 				if(sxj_主摄像机.game_切出式暂停面板.active || sxj_主摄像机.game_暂停面板.active) { //退出暂停界面
 					enum_战场进程 = ENUM_战场进程.进入游戏中;
 				}
@@ -210,6 +210,11 @@ public class Zhan_Chang_Guan_Li : MonoBehaviour { //这个脚本放置在战场0
 				}
 			}
 		}
+	}
+	
+	//切出游戏时进入切出式暂停
+	void OnApplicationPause(bool bool_切出) {
+		if (bool_切出) { enum_战场进程 = ENUM_战场进程.切出式暂停; }
 	}
 	
 	//全部冻结

@@ -24,3 +24,6 @@ public enum ENUM_勾选器 { 声音勾选, 重力勾选 }
 /// Kinds of paid item; None marks no purchase.
 /// </summary>
 public enum JiFeiType { None, UnlockGame, Tank1, Tank2, Tank3, Tank4, Bullet, Missile }
+
+//枚举命名空间：供 using ENUM; 引用，枚举仍为全局
+namespace ENUM { }
