@@ -166,7 +166,7 @@ public class BattleTests : Play
 		Assert.Contains(enemy.transform.position, Manager.trans_敌方复活锚点_sz.Select(a => a.position));
 		Assert.Equal(60, enemy.int_HP);
 		Do("wait 3.5");
-		Assert.False(Obj("坦克废墟(Clone)").transform.GetComponentsInChildren<Collider>().Any(c => c.enabled));
+		Assert.DoesNotContain(Obj("坦克废墟(Clone)").transform.GetComponentsInChildren<Collider>(), c => c.enabled);
 		Do("wait 1");
 		Assert.Null(Obj("坦克废墟(Clone)"));
 	}
