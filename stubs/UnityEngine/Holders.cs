@@ -155,7 +155,7 @@ namespace UnityEngine
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary }
     public enum RuntimePlatform { WindowsPlayer, Android }
 
     public class HideInInspector : Attribute { }
