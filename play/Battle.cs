@@ -9,6 +9,9 @@ public static partial class Scenes
 	{
 		O("地面", null, 0, -0.5f).AddComponent<BoxCollider>().size = new Vector3(1000, 1, 1000);
 		O("墙", null, -20, 2, 0).AddComponent<BoxCollider>().size = new Vector3(2, 4, 60);
+		GameObject ramp = O("坡道", null, -20, 1, 40);
+		ramp.AddComponent<BoxCollider>().size = new Vector3(2, 2, 10);
+		ramp.tag = "CanMove";
 
 		Transform boom = Blast("爆炸"), pierce = Blast("穿甲爆炸"), flash = Prefab(Particles("开火火花", null, 0.1f));
 		var shell = Prefab(O("炮弹").AddComponent<Pao_Dan>());
@@ -27,6 +30,7 @@ public static partial class Scenes
 		var m = O("战场管理器").AddComponent<Zhan_Chang_Guan_Li>();
 		m.int_过关条件 = level == 5 ? 1 : 0;
 		m.audio_界面音效 = m.gameObject.AddComponent<AudioSource>();
+		m.gameObject.AddComponent<Yin_Xiao_Kong_Zhi>();
 		m.trans_敌方复活锚点_sz = new[] { O("复活锚点", m.gameObject, -60, 1, 100).transform, O("复活锚点", m.gameObject, 60, 1, 100).transform, O("复活锚点", m.gameObject, 0, 1, 150).transform };
 
 		GameObject anchor = O("摄像机锚点", null, 0, 1, 0);
@@ -69,6 +73,7 @@ public static partial class Scenes
 		g.AddComponent<BoxCollider>().size = new Vector3(3, 2, 5);
 		g.AddComponent<Rigidbody>();
 		g.AddComponent<AudioSource>();
+		g.AddComponent<Yin_Xiao_Kong_Zhi>();
 		var t = g.AddComponent<WF_Tan_Ke>();
 		Turret(g, 0, 1, out t.trans_炮塔, out t.trans_炮管, out t.trans_炮口);
 		t.trans_攻击锚点 = O("攻击锚点", g).transform;

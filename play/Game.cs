@@ -85,9 +85,13 @@ public class Game
 		}
 	}
 
-	/// <summary>The scene's object of that name, an active one first.</summary>
-	public static GameObject Find(string name) =>
-		Engine.objects.Where(g => !g.prefab && g.name == name).OrderBy(g => !g.active).FirstOrDefault();
+	/// <summary>The scene's object of that name, an active one first; a path parent/child where names repeat.</summary>
+	public static GameObject Find(string path) =>
+		Engine.objects.Where(g => !g.prefab && Under(g.transform, path.Split('/'))).OrderBy(g => !g.active).FirstOrDefault();
+
+	// The last name is t's, and each name before it its parent's.
+	static bool Under(Transform t, string[] names) =>
+		t.name == names[^1] && (names.Length == 1 || t.parent != null && Under(t.parent, names[..^1]));
 
 	static float F(string s) => float.Parse(s, inv);
 	static int Frames(string seconds) => (int)Math.Round(F(seconds) / Engine.step);
@@ -147,7 +151,8 @@ public class Game
 			Transform t = g.transform;
 			Console.WriteLine(name + " active=" + g.active + " position=" + t.position + " euler=" + t.eulerAngles + " scale=" + t.localScale);
 			foreach (Component c in g.components.Where(c => !(c is Transform))) {
-				Console.WriteLine("  " + c.GetType().Name + Values(c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance), c));
+				Console.WriteLine("  " + c.GetType().Name + Values(c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance), c)
+					+ (c is Renderer r ? " texture=" + r.material.mainTexture?.name + " offset=" + r.material.mainTextureOffset : ""));
 			}
 		} else if (script != null) {
 			Console.WriteLine(name + Values(script.GetFields(BindingFlags.Public | BindingFlags.Static), null));

@@ -116,8 +116,8 @@ public static partial class Scenes
 		x.texture_灰色选车卡 = new Texture[5];
 		x.texture_高亮选车卡 = new Texture[5];
 		for (int i = 0; i < 5; i++) {
-			x.texture_灰色选车卡[i] = new Texture();
-			x.texture_高亮选车卡[i] = new Texture();
+			x.texture_灰色选车卡[i] = new Texture { name = "灰色选车卡" + i };
+			x.texture_高亮选车卡[i] = new Texture { name = "高亮选车卡" + i };
 			GameObject card = Slot("车卡" + i, cars);
 			card.AddComponent<Renderer>().material.mainTexture = i == 0 ? x.texture_高亮选车卡[i] : x.texture_灰色选车卡[i];
 			var k = x.xck_选车卡_sz[i] = card.AddComponent<Xuan_Che_Ka>();
@@ -153,8 +153,8 @@ public static partial class Scenes
 
 		GameObject maps = m.game_战场选择界面 = Panel("战场选择界面");
 		var v = maps.AddComponent<Xuan_Guan_Jie_Mian>();
-		v.texture_灰色关卡 = new Texture();
-		v.texture_高亮关卡 = new Texture();
+		v.texture_灰色关卡 = new Texture { name = "灰色关卡" };
+		v.texture_高亮关卡 = new Texture { name = "高亮关卡" };
 		v.game_关卡图_sz = Enumerable.Range(0, 5).Select(i => O("关卡图" + i, maps)).ToArray();
 		v.game_关卡地点_sz = new GameObject[5];
 		for (int i = 0; i < 5; i++) {

@@ -212,9 +212,9 @@ public class Zhan_Chang_Guan_Li : MonoBehaviour { //这个脚本放置在战场0
 		}
 	}
 	
-	//切出游戏时进入切出式暂停
+	//切出游戏时进入切出式暂停（暂停、胜利、失败面板上不切换）
 	void OnApplicationPause(bool bool_切出) {
-		if (bool_切出) { enum_战场进程 = ENUM_战场进程.切出式暂停; }
+		if (bool_切出 && bool_暂停许可) { enum_战场进程 = ENUM_战场进程.切出式暂停; }
 	}
 	
 	//全部冻结

@@ -65,14 +65,14 @@ public class BattleTests : Play
 	}
 
 	[Fact]
-	public void TheWallStopsTheTankUnlessTaggedCanMove()
+	public void TheWallStopsTheTankButTheRampTaggedCanMoveDoesNot()
 	{
 		Battle(1);
 		Transform t = Tank.transform;
 		t.eulerAngles = new Vector3(0, 270, 0);
 		Do("key w 4");
 		Assert.Equal(-15, t.position.x, 0);
-		Obj("墙").tag = "CanMove";
+		t.position = new Vector3(-15, 1, 40);
 		Do("key w 2");
 		Assert.True(t.position.x < -20);
 	}
@@ -114,6 +114,8 @@ public class BattleTests : Play
 		Do("wait 1");
 		Assert.Equal(Enemies[0].position, Tank.trans_攻击锚点.position);
 		Assert.Equal(211, Tank.trans_炮塔.localEulerAngles.y, 0);
+		Do("show 我方坦克/炮塔");
+		Assert.Contains("我方坦克/炮塔 active=True position=" + Tank.trans_炮塔.position + " euler=" + Tank.trans_炮塔.eulerAngles, Out);
 		Assert.True(Obj("准星").transform.position.x > 0.5f);
 		Assert.Equal(new Vector3(Tank.transform.position.x, -25, Tank.transform.position.z), Obj("小地图摄像机").transform.position);
 		Enemies[1].position = new Vector3(-5, 1, 20);
@@ -275,13 +277,15 @@ public class BattleTests : Play
 		Assert.Equal(money + 100 + Enemies[0].GetComponent<DF_Tan_Ke>().AddMoney, Quan_Ju.Money);
 		Assert.DoesNotContain(Enemies, e => e.gameObject.active);
 		Assert.Contains("关卡开启1=1", File.ReadAllLines(prefs));
-		Do("key escape\nwait 0.1");
+		Do("away\nwait 0.1\nback\nwait 0.1");
+		Assert.True(Hud.game_胜利面板.active);
+		Do("click 确定胜利\nwait 0.1");
 		Assert.Equal(2, Application.loadedLevel);
 		Battle(5);
 		Do("send 敌方坦克 Bg_被攻击 10000\nwait 0.1");
 		Assert.True(Hud.game_胜利面板.active);
 		Assert.Equal(new[] { true, true, false, false, false }, Quan_Ju.bool_关卡开启_sz);
-		Do("click 确定胜利\nwait 0.1");
+		Do("key escape\nwait 0.1");
 		Assert.Equal(6, Application.loadedLevel);
 	}
 

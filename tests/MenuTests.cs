@@ -98,19 +98,15 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void WithoutContinuousCheckingTheVolumeIsSetOnceAtStart()
+	public void WithSoundOffTheBattleIsSilencedOnceAtStart()
 	{
-		Menu();
-		var g = new GameObject("音源");
-		var audio = g.AddComponent<AudioSource>();
-		audio.volume = 0.5f;
-		g.AddComponent<Yin_Xiao_Kong_Zhi>();
-		Quan_Ju.bool_声音开启 = false;
-		Do("wait 0.1");
-		Assert.Equal(0, audio.volume);
+		Start("非第一次=1");
+		Do("wait 0.1\nclick 声音关\nwait 0.1\nclick 战车选择\nwait 0.1\nclick 战场选择\nwait 0.1\nclick 进入关卡\nwait 0.1");
+		Assert.Equal(0, Zhan_Chang_Guan_Li.this_战场管理器.audio_界面音效.volume);
+		Assert.Equal(0, Tank.audio.volume);
 		Quan_Ju.bool_声音开启 = true;
 		Do("wait 0.3");
-		Assert.Equal(0, audio.volume);
+		Assert.Equal(0, Tank.audio.volume);
 	}
 
 	[Fact]
@@ -123,6 +119,8 @@ public class MenuTests : Play
 		Assert.Equal(ENUM_所选坦克.T_03, Quan_Ju.enum_所选坦克);
 		Assert.Same(x.texture_高亮选车卡[2], card.renderer.material.mainTexture);
 		Assert.Same(x.texture_灰色选车卡[0], x.xck_选车卡_sz[0].renderer.material.mainTexture);
+		Do("show 车卡2");
+		Assert.Contains("Renderer texture=高亮选车卡2 ", Out);
 		Assert.True(Obj("坦克模型2").active);
 		Assert.False(Obj("坦克模型0").active);
 		foreach (var stars in new[] { x.trans_杀伤星_sz, x.trans_装甲星_sz, x.trans_速度星_sz, x.trans_操控星_sz, x.trans_载弹星_sz })
