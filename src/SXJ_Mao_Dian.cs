@@ -58,8 +58,7 @@ public class SXJ_Mao_Dian : MonoBehaviour {
     {
         transform.position = Vector3.SmoothDamp(transform.position, trans_坦克.position, ref v3_位置反馈_ref, 0.2f);
 
-        // All three axes share one velocity ref, so each axis affects the others' damping; times
-        // are 0.1, 0.15 and 0.05 s.
-        transform.eulerAngles = new Vector3(Mathf.SmoothDampAngle(transform.eulerAngles.x, trans_坦克.eulerAngles.x, ref float_角ref, 0.1f), Mathf.SmoothDampAngle(transform.eulerAngles.y, trans_坦克.eulerAngles.y, ref float_角ref, 0.15f), Mathf.SmoothDampAngle(transform.eulerAngles.z, trans_坦克.eulerAngles.z, ref float_角ref, 0.05f));
+        // Each axis keeps its own velocity in v3_角度反馈_ref; times are 0.1, 0.15 and 0.05 s.
+        transform.eulerAngles = new Vector3(Mathf.SmoothDampAngle(transform.eulerAngles.x, trans_坦克.eulerAngles.x, ref v3_角度反馈_ref.x, 0.1f), Mathf.SmoothDampAngle(transform.eulerAngles.y, trans_坦克.eulerAngles.y, ref v3_角度反馈_ref.y, 0.15f), Mathf.SmoothDampAngle(transform.eulerAngles.z, trans_坦克.eulerAngles.z, ref v3_角度反馈_ref.z, 0.05f));
     }
 }

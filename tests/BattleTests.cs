@@ -38,6 +38,10 @@ public class BattleTests : Play
 		Do("key w 1\nwait 1");
 		Assert.True(Tank.transform.position.z > 5);
 		Assert.True(Vector3.Distance(Obj("摄像机锚点").transform.position, Tank.transform.position) < 0.1f);
+		Do("key d 1\nwait 0.5");
+		Vector3 turned = Obj("摄像机锚点").transform.eulerAngles;
+		Assert.Equal(45, turned.y, 0);
+		Assert.Equal(0, turned.z, 2);
 		Assert.False(Hud.text_歼敌数.gameObject.active);
 		Do("wait 8");
 		Assert.True(Hud.text_歼敌数.gameObject.active);
