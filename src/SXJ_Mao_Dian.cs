@@ -10,8 +10,6 @@ public class SXJ_Mao_Dian : MonoBehaviour {
 	
     int int_实例id;
 
-    float float_角ref;
-
     Transform trans_坦克;
 
     Vector3 v3_位置反馈_ref;
